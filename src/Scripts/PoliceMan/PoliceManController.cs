@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum PoliceManState
+{
+    Idle = 0,
+    Walking,
+	Shooting,
+	Chasing,
+	Stunned
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public struct CollisionEvent
+{
+	public GameObject target;
+	public string watcherKey;
+}

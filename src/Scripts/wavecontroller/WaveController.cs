@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public struct WavePart
+{		
+	public Transform spawnPointsParent;
+	public float timeOffset;
+	public Pool pool;
+	public int count;
+}
