@@ -226,7 +226,7 @@ public class Speech : MonoBehaviour {
     for (int i = 0; i < panels.Length; i++) {
       if (!panels[i].activeSelf && chosenBubble == -1 && canTalk && DistanceToPlayer() < 10 && panelsAvailablility[i]) {
         chosenBubble = i;
-        if (newState == PoliceManState.Still) {
+        if (newState == PoliceManState.Idle) {
           panels[i].transform.GetChild(0).GetComponent<Text>().text = speechLines[prefix + "idle"][Random.Range(0, speechLines[prefix + "idle"].Length)];
           SoundController.GetInstance().Play(prefix + "talk");
 
