@@ -35,7 +35,7 @@ public class EnemyBehavior : MonoBehaviour
         animator = GetComponent<Animator>();
     }
 
-    void Obtain(Pool ownPool)
+    void Obtained(Pool ownPool)
     {
         this.ownPool = ownPool;
     }

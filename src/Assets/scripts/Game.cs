@@ -57,6 +57,7 @@ public class Game : MonoBehaviour {
   void Won() {
     announcement.Announce("You cleared all waves! Not bad! [LEFT CLICK] to restart the game!", 1e7f);
     won = true;
+    gameOver = true;
   }
 
 	void Death(GameObject corpse) {
