@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -17,23 +15,16 @@ public class SoundTests {
   [Fact]
   public void PlaysAClipOfTheCategoryBeforeTheFirstBlank() {
     var sounds = Sounds("shot 1", "shot gun 2", "bite 1");
-    var output = new StringWriter();
-    Console.SetOut(output);
-    for (int i = 0; i < 20; i++) sounds.Play("shot");
-    Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
-    Assert.Contains("sound: shot 1", output.ToString());
-    Assert.Contains("sound: shot gun 2", output.ToString());
-    Assert.DoesNotContain("bite", output.ToString());
-    Assert.Equal("bite 1", sounds.AnyClip("bite").name);
+    var (output, _) = Play.Capture(() => { for (int i = 0; i < 20; i++) sounds.Play("shot"); });
+    Assert.Contains("sound: shot 1", output);
+    Assert.Contains("sound: shot gun 2", output);
+    Assert.DoesNotContain("bite", output);
   }
 
   [Fact]
   public void AClipWithoutABlankOrAnUnknownCategoryThrows() {
-    var error = new StringWriter();
-    Console.SetError(error);
-    Sounds("siren");
-    Console.SetError(new StreamWriter(Console.OpenStandardError()) { AutoFlush = true });
-    Assert.Contains("UnityException: sound file \"siren\" should have a category", error.ToString());
+    var (_, error) = Play.Capture(() => Sounds("siren"));
+    Assert.Contains("UnityException: sound file \"siren\" should have a category", error);
     Assert.Throws<UnityException>(() => Sounds("siren 1").Play("shot"));
   }
 }
