@@ -4,7 +4,7 @@ using UnityEngine.UI;
 // The engine's part for this game: builds the levels "Start" and "Factory" from the scripts' own components, as the
 // Unity scenes did, and registers the assets that the scripts load.
 public static class Levels {
-  public static readonly string[] soundCategories = {
+  static readonly string[] soundCategories = {
     "siren", "shot", "bite", "dash", "vampiredeath", "vampiredamage", "zombiedamage", "enemydamage", "policemantalk", "workertalk"
   };
 

@@ -28,7 +28,7 @@ public static class Program {
             break;
           default: throw new FormatException();
         }
-      } catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException) {
+      } catch (Exception e) when (e is FormatException || e is OverflowException || e is IndexOutOfRangeException || e is ArgumentException) {
         Console.Error.WriteLine(Usage);
       }
     }

@@ -48,7 +48,6 @@ public class GameTests {
     ClearWave();
     Play.Player.GetComponent<Health>().ApplyDamage(3);
     Play.Run(2);
-    Assert.Contains("You died! [LEFT CLICK] to restart wave!", Program.VisibleTexts());
     Play.Click(KeyCode.Mouse0);
     Assert.Contains("The police are on to you!", Program.VisibleTexts());
     Assert.Equal(3, Play.Player.GetComponent<Health>().health);

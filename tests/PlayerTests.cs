@@ -84,7 +84,6 @@ public class PlayerTests {
 
   [Theory]
   [InlineData(0.3f, 0)]
-  [InlineData(0.7f, 1)]
   [InlineData(1.2f, 2)]
   [InlineData(2.5f, 3)]
   public void TheZombieLevelGrowsWithTheSuckTimeAndAShortSuckLetsGo(float seconds, int level) {

@@ -84,8 +84,11 @@ public class WorldTests {
   [Fact]
   public void TheMachineThrowsJunkThatIsPushedAndStopsOnWalls() {
     Play.Factory();
-    Play.Run(500);
+    while (!Host.scene.Any(go => go.name.StartsWith("junk"))) Play.Run(1);
     var junk = Host.scene.First(go => go.name.StartsWith("junk")).GetComponent<Rigidbody2D>();
+    Assert.InRange(Time.time, 3, 10.1f);
+    Assert.Equal(GameObject.Find("Machine").transform.position, junk.transform.position);
+    Assert.NotEqual(Vector2.zero, junk.velocity);
     junk.transform.position = new Vector3(1, 0);
     junk.velocity = Vector2.zero;
     Play.Run(1);
@@ -107,7 +110,7 @@ public class WorldTests {
   [Fact]
   public void ArrowsPointAtEnemiesFartherThanThree() {
     Play.Factory();
-    var far = Place("PoliceMan", 0, 8);
+    Place("PoliceMan", 0, 8);
     Place("Worker", 2, 0);
     Play.Run(1);
     var arrow = Host.scene.Single(go => go.name == "arrowToEnemy" && go.activeSelf);
