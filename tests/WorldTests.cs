@@ -69,14 +69,18 @@ public class WorldTests {
   }
 
   [Fact]
-  public void ASpeechBubbleShowsNearTheSpeakerAndHides() {
+  public void SpeechBubblesShowAlertAndIdleLinesNearTheSpeakerAndHide() {
     Play.Factory();
     var enemy = Place("PoliceMan", 3, 1);
-    enemy.SendMessage("GetAlerted");
     Play.Run(1);
     var bubble = GameObject.FindGameObjectWithTag("canvas").transform.Cast<Transform>().Single(p => p.gameObject.activeSelf);
     Assert.Equal(Camera.main.WorldToScreenPoint(enemy.transform.position) + new Vector3(0, 45), bubble.position);
     Assert.Single(Play.Bubbles);
+    var worker = Place("Worker", 8, 0).GetComponent<EnemyBehavior>();
+    worker.state = PoliceManState.Walking;
+    Assert.Contains("sound: workertalk", Play.Capture(() => worker.SendMessage("ChangeToIdle")).output);
+    Play.Run(1);
+    Assert.Equal(2, Play.Bubbles.Length);
     Play.Run(150);
     Assert.False(bubble.gameObject.activeSelf);
   }
