@@ -58,7 +58,13 @@ public class PlayerTests {
     victim.transform.position = new Vector3(0.5f, 0);
     Play.Run(1);
     Host.Press(KeyCode.Mouse0);
-    Play.Run((int)(seconds / Time.deltaTime));
+    Play.Run(1);
+    // The mouse rests on the sucking player for a frame, then leaves: he stays frozen.
+    var onPlayer = Camera.main.WorldToScreenPoint(Play.Player.transform.position);
+    Host.MoveMouse(onPlayer.x, onPlayer.y);
+    Play.Run(1);
+    Host.MoveMouse(700, 300);
+    Play.Run((int)(seconds / Time.deltaTime) - 2);
     Host.Release(KeyCode.Mouse0);
     return victim;
   }
@@ -94,6 +100,7 @@ public class PlayerTests {
     Assert.Equal(level == 0, victim.activeSelf);
     Assert.Equal(level, zombie == null ? 0 : zombie.GetComponent<Health>().health);
     Assert.Equal(3, Play.Player.GetComponent<Health>().health);
+    Assert.NotEqual(MotionController.MotionState.Frozen, victim.GetComponent<MotionController>().motionState);
   }
 
   [Fact]

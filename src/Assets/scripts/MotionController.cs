@@ -85,7 +85,9 @@ public class MotionController : MonoBehaviour {
   }
 
   void Decelerate() {
-    motionState = MotionState.Decelerating;
+    if (motionState != MotionState.Frozen) {
+      motionState = MotionState.Decelerating;
+    }
   }
 
   void ChangeDirection(Vector2 newDirection) {

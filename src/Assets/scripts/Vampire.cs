@@ -104,6 +104,7 @@ public class Vampire : MonoBehaviour {
     if ((Object) victim != null) {
       Vector3 orientation = GetComponent<MotionController>().direction;
       victim.transform.position = transform.position + orientation * preZombificationOffset;
+      victim.SendMessage("Unfreeze", SendMessageOptions.DontRequireReceiver);
       victim.SendMessage("SuckStop", SendMessageOptions.DontRequireReceiver);
       if (!victim.activeSelf) {
         GetComponent<Health>().ApplyDamage(-1);
