@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Object = System.Object;
 using Random = UnityEngine.Random;
 
 public class SoundController : MonoBehaviour {

@@ -75,16 +75,16 @@ public class Vampire : MonoBehaviour {
 
     lastAttackTime = Time.time;
 
-    if ((Object) victim == null) {
+    if (victim == null) {
       victim = NearestEnemy();
 
-      if ((Object) victim != null) {
+      if (victim != null) {
         sound.Play("dash");
         transform.position = victim.transform.position + new Vector3(0f,0.2f);
       }
     }
 
-    if ((Object) victim  != null) {
+    if (victim != null) {
       GetComponent<Rigidbody2D>().isKinematic = true;
       SendMessage("Freeze");
       victim.SendMessage("Freeze", SendMessageOptions.DontRequireReceiver);
@@ -101,7 +101,7 @@ public class Vampire : MonoBehaviour {
   void FinishAttack() {
     animator.SetTrigger("StopAttack");
 
-    if ((Object) victim != null) {
+    if (victim != null) {
       Vector3 orientation = GetComponent<MotionController>().direction;
       victim.transform.position = transform.position + orientation * preZombificationOffset;
       victim.SendMessage("Unfreeze", SendMessageOptions.DontRequireReceiver);
@@ -121,7 +121,7 @@ public class Vampire : MonoBehaviour {
     UpdateDash();
     UpdateAttack();
 
-    if ((Object) victim != null) {
+    if (victim != null) {
       Vector2 vampireDir = GetComponent<MotionController>().direction;
       arrow.gameObject.SetActive(true);
       Vector3 arrowEulerAngles = arrow.transform.eulerAngles;
