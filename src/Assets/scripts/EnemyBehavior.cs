@@ -135,8 +135,7 @@ public class EnemyBehavior : MonoBehaviour
         {
             victim = GameObject.FindGameObjectWithTag("Player").transform;
         }
-        Vector3 tmp = (victim.position - transform.position).normalized;
-        Vector2 dir = new Vector2(tmp.x, tmp.y);
+        Vector2 dir = (victim.position - transform.position).normalized;
         SendMessage("ChangeDirection", dir);
 
         var scale = transform.localScale;

@@ -91,8 +91,7 @@ public class Game : MonoBehaviour {
       }
     }
 
-    float progress_val = numEnemies * progressIncrement;
-    progress.SetProgress(progress_val);
+    progress.SetProgress(numEnemies * progressIncrement);
 
     wave.SendMessage("Launch");
 

@@ -22,10 +22,8 @@ public class Suckable : MonoBehaviour {
   }
 
   int SuckIndex() {
-    float threshold = 0;
     for (int i = 0; i < suckThresholds.Length; i++) {
-      threshold = suckThresholds[i];
-      if (suckTime < threshold) {
+      if (suckTime < suckThresholds[i]) {
         return i;
       }
     }
